@@ -51,7 +51,7 @@ public class Player : MonoBehaviour {
 				targetDoor = GameManager.GetManager().FindFurthestDoor(nearDoor);
 
 				// Burn a key
-				keyRing--;
+				KeyUsed();
 
 				// move to the new door location
 				GoToDoor();
