@@ -24,7 +24,7 @@ public class GameTests {
 
 	Player player { get { return manager.ActivePlayer.GetComponent<Player>(); } }
 	string shown { get { return string.Join(" | ", Object.FindObjectsOfType<Text>().Select(t => t.text)); } }
-	int ghosts { get { return Object.FindObjectsOfType<GameObject>().Count(g => g.name == "EnemyGhost(Clone)"); } }
+	GameObject[] ghosts { get { return Object.FindObjectsOfType<GameObject>().Where(g => g.name == "EnemyGhost(Clone)").ToArray(); } }
 
 	void Wait(float seconds) {
 		for(int i = 0; i < Math.Round(seconds * 60); i++) {
@@ -74,9 +74,8 @@ public class GameTests {
 		StartGame();
 		Vector3[] doorSpawns = Object.FindObjectsOfType<Door>().Select(d => d.spawnPoint.transform.position).ToArray();
 		Wait(5);
-		Assert.Equal(2, ghosts);
-		Assert.All(Object.FindObjectsOfType<GameObject>().Where(g => g.name == "EnemyGhost(Clone)"),
-			g => Assert.Contains(g.transform.position, doorSpawns));
+		Assert.Equal(2, ghosts.Length);
+		Assert.All(ghosts, g => Assert.Contains(g.transform.position, doorSpawns));
 		Assert.Contains("Score: 0000000020", shown);
 	}
 
@@ -84,14 +83,14 @@ public class GameTests {
 	public void AtMostElevenLiveGhostsAndRemovedOnesAreLeftAlone() {
 		StartGame();
 		Wait(120);
-		Assert.Equal(11, ghosts);
-		GameObject spared = Object.FindObjectsOfType<GameObject>().First(g => g.name == "EnemyGhost(Clone)");
+		Assert.Equal(11, ghosts.Length);
+		GameObject spared = ghosts[0];
 		manager.removeGhost(spared);
 		Wait(5);
-		Assert.Equal(12, ghosts);
+		Assert.Equal(12, ghosts.Length);
 		Press("Fire2");
 		Press("Fire1");
-		Assert.Equal(new[] { spared }, Object.FindObjectsOfType<GameObject>().Where(g => g.name == "EnemyGhost(Clone)"));
+		Assert.Equal(new[] { spared }, ghosts);
 	}
 
 	[Fact]

@@ -30,13 +30,14 @@ namespace UnityEngine {
 
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
-			foreach(MonoBehaviour b in Live<MonoBehaviour>()) {
+			List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+			foreach(MonoBehaviour b in behaviours) {
 				if(started.Add(b)) {
 					b.Send("Start");
 				}
 			}
-			foreach(MonoBehaviour b in Live<MonoBehaviour>()) {
-				if(b.enabled && started.Contains(b)) {
+			foreach(MonoBehaviour b in behaviours) {
+				if(b.enabled) {
 					b.Send("Update");
 				}
 			}
