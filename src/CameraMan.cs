@@ -60,9 +60,9 @@ public class CameraMan : MonoBehaviour {
 		doingPanTo = true;
 		float panned = 0;
 		while(panned < panTime){
-			// Each frame closes the gap by deltaTime * panTime of the remaining distance, and the
-			// loop runs panTime seconds; e.g. panTime 2 at 60fps closes about 3% per frame.
-			target = Vector3.MoveTowards(target, panTarget, Vector3.Distance(target, panTarget) * (Time.deltaTime * panTime));
+			// Each frame closes the gap by deltaTime over the pan time left, so the target is
+			// reached when the loop's panTime seconds run out.
+			target = Vector3.MoveTowards(target, panTarget, Vector3.Distance(target, panTarget) * (Time.deltaTime / (panTime - panned)));
 			yield return null;
 			panned += Time.deltaTime;
 		}

@@ -43,7 +43,7 @@ public class Door : MonoBehaviour {
 
 	// An external method to open the door, and then auto-close after the alotted time.
 	public bool use(){
-		// Only Close sets moving, so a door can be told to open again while it is still opening.
+		// moving is set while the door opens or closes, so it opens only from rest.
 		if(!moving){
 			StartCoroutine("Open");
 			return true;
@@ -53,6 +53,7 @@ public class Door : MonoBehaviour {
 	}
 
 	IEnumerator Open(){
+		moving = true;
 		float opened = 0;
 		// Rotation steps by frame time, so it overshoots 90 degrees slightly; Close resets to the
 		// saved rotation for that reason.
@@ -63,6 +64,7 @@ public class Door : MonoBehaviour {
 			yield return null;
 		}
 
+		moving = false;
 		this.opened = true;
 
 		yield return null;

@@ -45,7 +45,7 @@ public class Sword : MonoBehaviour {
 		while(swingDone < swingArc){
 			// Each pass takes about swingSpeed seconds; e.g. 0.2s for 90 degrees is 450 degrees
 			// per second.
-			float segment = swingArc * ((Time.deltaTime)/swingSpeed);
+			float segment = Mathf.Min(swingArc * ((Time.deltaTime)/swingSpeed), swingArc - swingDone);
 			swingDone += segment;
 			swingPosition += segment;
 			transform.RotateAround(transform.parent.position, Vector3.up,  -segment);
@@ -55,7 +55,7 @@ public class Sword : MonoBehaviour {
 		swingDone = 0;
 		while(swingDone < swingArc){
 			float raiseSegment = swingArc/4;
-			float segment = swingArc * ((Time.deltaTime)/swingSpeed);
+			float segment = Mathf.Min(swingArc * ((Time.deltaTime)/swingSpeed), swingArc - swingDone);
 			swingDone += segment;
 			swingPosition -= segment;
 			if(!raised) {

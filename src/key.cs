@@ -26,11 +26,11 @@ public class key : MonoBehaviour {
 		}
 
 
-		// The sine takes radians, so with frequency 5 one bob lasts about 1.26 seconds; wrapping
-		// at 360 is not a period of Sin and makes a small jump.
+		// The sine takes radians, so with frequency 5 one bob lasts about 1.26 seconds; it wraps
+		// at a full period, 2 pi.
 		sinecounter += frequency * Time.deltaTime;
-		if(sinecounter > 360){
-			sinecounter -= 360;
+		if(sinecounter > 2 * Mathf.PI){
+			sinecounter -= 2 * Mathf.PI;
 		}
 
 		Vector3 newPos = basePos + new Vector3(0, Mathf.Sin (sinecounter)*bounceMag, 0);

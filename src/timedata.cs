@@ -29,8 +29,7 @@ public class timedata {
 		}
 	}
 	public static bool operator <(timedata a, timedata b){
-		// This is really "not greater", so equal times compare as less.
-		return !(a>b);
+		return b>a;
 	}
 
 	// API

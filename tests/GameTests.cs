@@ -138,6 +138,8 @@ public class GameTests {
 		Assert.Same(furthest, player.targetDoor);
 		Assert.Contains("Used key, now have 9 keys", log.ToString());
 		Assert.False(manager.ActivePlayer.GetComponent<CharacterController>().enabled);
+		Press("Fire1");
+		Assert.Equal(9, player.keyRing);
 		Wait(1.2f);
 		Assert.Equal(furthest.spawnPoint.transform.position, player.transform.position);
 		Assert.True(manager.ActivePlayer.GetComponent<CharacterController>().enabled);

@@ -70,8 +70,10 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = System.MathF.PI;
 		public static float Abs(float f) { return System.MathF.Abs(f); }
 		public static float Sin(float f) { return System.MathF.Sin(f); }
+		public static float Min(float a, float b) { return System.MathF.Min(a, b); }
 	}
 
 	public static class Random {
