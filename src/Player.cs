@@ -100,12 +100,12 @@ public class Player : MonoBehaviour {
 	// A bunch of stuff to move the player to a different door
 	void GoToDoor() {
 		// move the camera and the character to the new location
-		CharacterController col = GetComponent<CharacterController>();
-		Collider charcol = GetComponentInChildren<Collider>();
+		CharacterController charcol = GetComponent<CharacterController>();
+		Collider col = GetComponentInChildren<Collider>();
 		// Both colliders are off during the trip so door and key triggers do not fire and the
 		// controller does not block the move.
-		col.enabled = false;
 		charcol.enabled = false;
+		col.enabled = false;
 		targetDoor.use();
 		StartCoroutine("UsingDoor");
 	}
