@@ -54,12 +54,12 @@ public class Door : MonoBehaviour {
 
 	IEnumerator Open(){
 		moving = true;
-		float opened = 0;
+		float turned = 0;
 		// Rotation steps by frame time, so it overshoots 90 degrees slightly; Close resets to the
 		// saved rotation for that reason.
-		while(opened <= 90){
-			float segment = 90f * Time.deltaTime;;
-			opened += segment;
+		while(turned <= 90){
+			float segment = 90f * Time.deltaTime;
+			turned += segment;
 			theDoor.transform.Rotate (new Vector3(0,-segment,0));
 			yield return null;
 		}
@@ -71,10 +71,10 @@ public class Door : MonoBehaviour {
 	}
 	IEnumerator Close(){
 		moving = true;
-		float opened = 0;
-		while(opened <= 90){
-			float segment = 90f * Time.deltaTime;;
-			opened += segment;
+		float turned = 0;
+		while(turned <= 90){
+			float segment = 90f * Time.deltaTime;
+			turned += segment;
 			theDoor.transform.Rotate (new Vector3(0,segment,0));
 			yield return null;
 		}
